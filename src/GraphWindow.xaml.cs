@@ -125,13 +125,11 @@ public partial class GraphWindow : Window
             }
             else if (GraphType == 4)
             {
-                // Coefficients go in as b, a here, not a, b; swapping them changes which value
-                // each one plays.
-                points = MathObject.GenerateGraphPoints("exponential", new[] { b, a }, -200, 200, 250);
+                points = MathObject.GenerateGraphPoints("exponential", new[] { a, b }, -200, 200, 250);
             }
             else if (GraphType == 5)
             {
-                points = MathObject.GenerateGraphPoints("power", new[] { b, a }, -250, 250, 250);
+                points = MathObject.GenerateGraphPoints("power", new[] { a, b }, -250, 250, 250);
             }
             else if (GraphType == 6)
             {
