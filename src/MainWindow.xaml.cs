@@ -660,9 +660,9 @@ namespace Calculator
                 if (isThereAdd >= 0 || isThereSub >= 0)
                 {
                     // A '-' at index 1 can only be the sign of a leading negative number, as in "
-                    // - 2 + 5". So addition still goes first when '+' appears later in the string.
+                    // - 2 + 5". Addition still goes first when no other '-' stands before the '+'.
                     if (((isThereAdd < isThereSub && isThereAdd >= 0) || isThereSub < 0) ||
-                        (isThereAdd > 0 && isThereSub == 1)) //Addition, cond#2 is where the - sign is not substraction, but a part of negative number
+                        (isThereAdd > 0 && isThereSub == 1 && input.IndexOf('-', 2, isThereAdd - 2) < 0)) //Addition, cond#2 is where the - sign is not substraction, but a part of negative number
                     {
                         int upTo = isThereAdd - 2;
                         string INT = "";
@@ -743,6 +743,12 @@ namespace Calculator
                         }
                         upTo++;
                         string secondOperand = "";
+                        //Is next number negative or not
+                        bool isOperandTwoNegative = false;
+                        if (upTo+5<input.Length)
+                            isOperandTwoNegative = IsNegative(input, upTo + 5);
+                        if (isOperandTwoNegative)
+                            upTo += 3;
                         // This skips "- " from the operator to the first digit of the right
                         // operand.
                         upTo += 2;
@@ -756,6 +762,8 @@ namespace Calculator
                         //Maintain negativity of operands
                         if(isOperandNegative)
                             value1 = -value1;
+                        if(isOperandTwoNegative)
+                            value2 = -value2;
                         INT = Convert.ToString(Calculator.Substract(value1, value2)); 
                         if (INT[0] == '-')//Have to remove minus and add spaces again
                         {
@@ -810,7 +818,7 @@ namespace Calculator
             // operator. The operator sits 4 places back when it has no trailing space ("2^ - 3")
             // and 5 places back when it has one ("5 *  - 3", "ABS  - 5"). In "2 + 7 - 3" the
             // character before the '-' is a digit or space, so the '-' is read as subtraction.
-            if (index > 1 && input[index - 2] == '-' && ((index - 3 == 0) || IsSign(input[index - 4]) || IsSign(input[index-5])))
+            if (index > 1 && input[index - 2] == '-' && ((index - 3 == 0) || (index > 3 && IsSign(input[index - 4])) || (index > 4 && input[index - 4] == ' ' && IsSign(input[index-5]))))
                 return true;
             return false;
         }
