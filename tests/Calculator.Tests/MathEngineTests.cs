@@ -51,6 +51,6 @@ public class MathEngineTests
         var points = engine.GenerateGraphPoints("linear", new[] { 1.0, 0 }, -250, 250, 251);
 
         Assert.Equal(251, points.Count);
-        Assert.Equal(Enumerable.Range(-250, 501).Where(x => x % 2 == 0).Select(x => (double)x), points.Select(p => p.Item1));
+        Assert.Equal(Enumerable.Range(0, 251).Select(i => -250.0 + 2 * i), points.Select(p => p.Item1));
     }
 }
