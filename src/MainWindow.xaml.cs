@@ -248,9 +248,18 @@ namespace Calculator
         /// </summary>
         public void Equals_Click(object sender, RoutedEventArgs e)
         {
-            // The result replaces the display text. On a rejected operand, the text becomes
-            // "Syntax error." after the message box.
-            Display.Text = ProcessInput(Display.Text);                
+            // The result replaces the display text. On a rejected or missing operand, or an
+            // operand or factorial too large to hold, the text becomes "Syntax error." after the
+            // message box.
+            try
+            {
+                Display.Text = ProcessInput(Display.Text);
+            }
+            catch (Exception ex) when (ex is FormatException || ex is OverflowException)
+            {
+                MessageBox.Show(ex.Message);
+                Display.Text = "Syntax error.";
+            }
         }
         /// <summary>
         /// Returns wether floating point number is present in input before last operation sign
@@ -315,7 +324,7 @@ namespace Calculator
                     value = Convert.ToDouble(INT);
                     if (isOperandNegative)
                         value = -value;
-                    INT = Convert.ToString(Calculator.ABS(value));
+                    INT = ToText(Calculator.ABS(value));
                     // The replaced span runs from 'A' to the end of the number, so "ABS  - 5 + 1"
                     // becomes "5 + 1".
                     input = ReplaceAt(input, index, INT, upTo - index);
@@ -398,7 +407,7 @@ namespace Calculator
                             }
                             //rest of the input is in conversion result (no recursive recursion)
                             int value=Convert.ToInt32(INT);
-                            INT = Convert.ToString(Calculator.SquareRoot(value, 2)); //it is assumed that root has 2 steps
+                            INT = ToText(Calculator.SquareRoot(value, 2)); //it is assumed that root has 2 steps
                             input = ReplaceAt(input, isThereARoot, INT, upTo - isThereARoot);
                             if (input == INT)
                                 return input;
@@ -450,7 +459,7 @@ namespace Calculator
                             if(isOperandNegative)
                                 exponent = -exponent;
                             //rest of the input is in conversion result (no recursive recursion)
-                            INT = Convert.ToString(Calculator.SquareRoot(number, exponent)); 
+                            INT = ToText(Calculator.SquareRoot(number, exponent)); 
                             input = ReplaceAt(input, saver, INT, upTo - saver);
                             if (input == INT)
                                 return input;
@@ -505,7 +514,7 @@ namespace Calculator
                         if (isOperandNegative)
                             baseNumber = -baseNumber;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = Convert.ToString(Calculator.Power((float)baseNumber, powerNumber)); 
+                        INT = ToText(Calculator.Power((float)baseNumber, powerNumber)); 
                         // IsDigitOrDecimal never reads a '-', so a negative result must be written
                         // back as " - n" for IsNegative and the later stages to see its sign. For
                         // example, -8 becomes " - 8".
@@ -577,7 +586,7 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = Convert.ToString(Calculator.Multiply(value1, value2));
+                        INT = ToText(Calculator.Multiply(value1, value2));
                         if (INT[0] == '-')//Have to remove minus and add spaces again
                         {
                             INT = INT.Substring(1);
@@ -638,7 +647,7 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = Convert.ToString(Calculator.Divide(value1, value2)); 
+                        INT = ToText(Calculator.Divide(value1, value2)); 
                         if (INT[0] == '-')//Have to remove minus and add spaces again
                         {
                             INT = INT.Substring(1);
@@ -702,7 +711,7 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = Convert.ToString(Calculator.Add(value1, value2)); 
+                        INT = ToText(Calculator.Add(value1, value2)); 
                         if (INT[0] == '-')//Have to remove minus and add spaces again
                         {
                             INT = INT.Substring(1);
@@ -764,7 +773,7 @@ namespace Calculator
                             value1 = -value1;
                         if(isOperandTwoNegative)
                             value2 = -value2;
-                        INT = Convert.ToString(Calculator.Substract(value1, value2)); 
+                        INT = ToText(Calculator.Substract(value1, value2)); 
                         if (INT[0] == '-')//Have to remove minus and add spaces again
                         {
                             INT = INT.Substring(1);
@@ -791,6 +800,15 @@ namespace Calculator
             // The call replaces delka characters starting at index with insert. ReplaceAt("2 * 3 +
             // 1", 0, "6", 5) gives "6 + 1".
             return input.Substring(0, index) + insert + input.Substring(index + delka);
+        }
+        /// <summary>
+        /// Writes a result as Convert.ToString does, but in plain digits where that would use
+        /// E-notation, which the stages cannot read back.
+        /// </summary>
+        private string ToText(object value)
+        {
+            string text = Convert.ToString(value);
+            return text.Contains('E') ? Convert.ToDouble(text).ToString("0.############################") : text;
         }
         /// <summary>
         /// Returns true if the character c is a digit or a decimal comma
@@ -853,13 +871,13 @@ namespace Calculator
                 Num9_Click(sender, e);
             else if (e.Key == Key.OemComma || e.Key == Key.Decimal)
                 Decimal_Click(sender, e);
-            else if (e.Key == Key.Add)
+            else if (e.Key == Key.Add && Button_Plus.IsEnabled)
                 Plus_Click(sender, e);
-            else if (e.Key == Key.Subtract)
+            else if (e.Key == Key.Subtract && Button_Minus.IsEnabled)
                 Minus_Click(sender, e);
-            else if (e.Key == Key.Multiply)
+            else if (e.Key == Key.Multiply && Button_Mul.IsEnabled)
                 Mul_Click(sender, e);
-            else if (e.Key == Key.Divide)
+            else if (e.Key == Key.Divide && Button_Div.IsEnabled)
                 Div_Click(sender, e);
         }
     }

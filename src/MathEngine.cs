@@ -14,13 +14,14 @@ public class MathEngine
     }
 
     /// <summary>
-    /// n! as a long, so that ProcessInput can read the result back; 0! = 1.
+    /// n! as a long, so that ProcessInput can read the result back; 0! = 1. Past 20! it throws
+    /// OverflowException.
     /// </summary>
     public long Factorial(int n)
     {
         long result = 1;
         for (int i = 2; i <= n; i++)
-            result *= i;
+            result = checked(result * i);
         return result;
     }
 

@@ -27,6 +27,7 @@ public class MathEngineTests
     {
         Assert.Equal(1, engine.Factorial(0));
         Assert.Equal(6402373705728000L, engine.Factorial(18));
+        Assert.Throws<System.OverflowException>(() => engine.Factorial(21));
     }
 
     // a = 2, b = 3, c = 1, passed as GraphWindow passes them for each type.
