@@ -314,21 +314,21 @@ namespace Calculator
                         isOperandNegative = true;
                         upTo += 3;
                     }
-                    string INT = ""; //Temp saver for everything
+                    string operand = "";
                     while (upTo < input.Length && IsDigitOrDecimal(input[upTo]))
                     {
-                        INT += input[upTo];
+                        operand += input[upTo];
                         upTo++;
                     }
                     double value; //Not int because decimals
-                    value = Convert.ToDouble(INT);
+                    value = Convert.ToDouble(operand);
                     if (isOperandNegative)
                         value = -value;
-                    INT = ToText(Calculator.ABS(value));
+                    operand = ToText(Calculator.ABS(value));
                     // The replaced span runs from 'A' to the end of the number, so "ABS  - 5 + 1"
                     // becomes "5 + 1".
-                    input = ReplaceAt(input, index, INT, upTo - index);
-                    if (input == INT) //rest of the input is in conversion result (no recursive recursion)
+                    input = ReplaceAt(input, index, operand, upTo - index);
+                    if (input == operand) //rest of the input is in conversion result (no recursive recursion)
                         return input;
                 }
                 else
@@ -341,7 +341,7 @@ namespace Calculator
                 if (index >= 0)
                 {
                     int upTo = index - 1;
-                    string INT = "";
+                    string operand = "";
                     while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                         upTo--;
                     upTo++;
@@ -356,22 +356,22 @@ namespace Calculator
                     int saver = upTo;
                     while (input[upTo] != '!')
                     {
-                        INT += input[upTo];
+                        operand += input[upTo];
                         upTo++;
                     }
                     upTo++;
-                    if (INT.Contains(','))
+                    if (operand.Contains(','))
                     {
                         MessageBox.Show("Factorial is only defined for whole numbers");
                         return "Syntax error.";
                     }
                     // A comma was rejected above, so only digits reach Convert.ToInt32 here.
-                    int value=Convert.ToInt32(INT);
-                    INT = Convert.ToString(Calculator.Factorial(value));
+                    int value=Convert.ToInt32(operand);
+                    operand = Convert.ToString(Calculator.Factorial(value));
                     // The +1 also removes the space that Factorial_Click appends after '!'. "5!  +
                     // 3" becomes "120 + 3", and the operator keeps its own leading space.
-                    input = ReplaceAt(input, saver, INT, upTo - saver+1);
-                    if (input == INT) //rest of the input is in conversion result (no recursive recursion)
+                    input = ReplaceAt(input, saver, operand, upTo - saver+1);
+                    if (input == operand) //rest of the input is in conversion result (no recursive recursion)
                         return input;
                 }
                 else
@@ -394,29 +394,29 @@ namespace Calculator
                         if (isThereARoot == 0 || input[isThereARoot - 1] == ' ' || IsSign(input[isThereARoot - 1]))
                         {
                             int upTo = isThereARoot + 1;
-                            string INT = "";
+                            string operand = "";
                             while (upTo < input.Length && IsDigitOrDecimal(input[upTo]))
                             {
-                                INT += input[upTo];
+                                operand += input[upTo];
                                 upTo++;
                             }
-                            if (INT.Contains(','))
+                            if (operand.Contains(','))
                             {
                                 MessageBox.Show("Square root is only defined for whole numbers");
                                 return "Syntax error.";
                             }
                             //rest of the input is in conversion result (no recursive recursion)
-                            int value=Convert.ToInt32(INT);
-                            INT = ToText(Calculator.SquareRoot(value, 2)); //it is assumed that root has 2 steps
-                            input = ReplaceAt(input, isThereARoot, INT, upTo - isThereARoot);
-                            if (input == INT)
+                            int value=Convert.ToInt32(operand);
+                            operand = ToText(Calculator.SquareRoot(value, 2)); //it is assumed that root has 2 steps
+                            input = ReplaceAt(input, isThereARoot, operand, upTo - isThereARoot);
+                            if (input == operand)
                                 return input;
                         }
                         else
                         {
                             //Copied or adapted from IsNegative because with exponent and index of a root it has to be different indexing
                             int upTo = isThereARoot - 1;
-                            string INTindex = "";
+                            string rootIndex = "";
                             while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                                 upTo--;
                             upTo++;
@@ -430,45 +430,45 @@ namespace Calculator
                                 saver = upTo;
                             while (input[upTo] != '√')
                             {
-                                INTindex += input[upTo];
+                                rootIndex += input[upTo];
                                 upTo++;
                             }
-                            if (INTindex.Contains(','))
+                            if (rootIndex.Contains(','))
                             {
                                 MessageBox.Show("Root is only defined for whole exponents");
                                 return "Syntax error.";
                             }
                             //actual number
                             upTo++;
-                            string INT = "";
+                            string operand = "";
                             while (upTo < input.Length && IsDigitOrDecimal(input[upTo]))
                             {
-                                INT += input[upTo];
+                                operand += input[upTo];
                                 upTo++;
                             }
-                            if (INT.Contains(','))
+                            if (operand.Contains(','))
                             {
                                 MessageBox.Show("Root is only defined for whole numbers");
                                 return "Syntax error.";
                             }
-                            // INTindex is the number written before √ and INT is the number after
-                            // it. For "3√8", the exponent is 3 and the number is 8.
-                            int exponent=Convert.ToInt32(INTindex); //exponent of root
-                            int number=Convert.ToInt32(INT); //number of root
+                            // rootIndex is the number written before √ and operand is the number
+                            // after it. For "3√8", the exponent is 3 and the number is 8.
+                            int exponent=Convert.ToInt32(rootIndex); //exponent of root
+                            int number=Convert.ToInt32(operand); //number of root
                             //maintain negativity
                             if(isOperandNegative)
                                 exponent = -exponent;
                             //rest of the input is in conversion result (no recursive recursion)
-                            INT = ToText(Calculator.SquareRoot(number, exponent)); 
-                            input = ReplaceAt(input, saver, INT, upTo - saver);
-                            if (input == INT)
+                            operand = ToText(Calculator.SquareRoot(number, exponent)); 
+                            input = ReplaceAt(input, saver, operand, upTo - saver);
+                            if (input == operand)
                                 return input;
                         }
                     }
                     else
                     {
                         int upTo = isTherePow - 1;
-                        string INT = "";
+                        string operand = "";
                         while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                             upTo--;
                         upTo++;
@@ -480,10 +480,10 @@ namespace Calculator
                             saver = upTo;
                         while (input[upTo] != '^')
                         {
-                            INT += input[upTo];
+                            operand += input[upTo];
                             upTo++;
                         }
-                        string powerValueINT = "";
+                        string powerValue = "";
                         //Is power negative or not
                         bool powerisNegative = false;
                         // upTo is at '^'. In "2^ - 3", the exponent digit sits 4 places after '^'
@@ -499,32 +499,32 @@ namespace Calculator
                         //Get power value
                         while (upTo < input.Length && IsDigitOrDecimal(input[upTo]))
                         {
-                            powerValueINT += input[upTo];
+                            powerValue += input[upTo];
                             upTo++;
                         }
-                        if (powerValueINT.Contains(','))
+                        if (powerValue.Contains(','))
                         {
                             MessageBox.Show("Power is only defined for whole exponents");
                             return "Syntax error.";
                         }
-                        int powerNumber = Convert.ToInt32(powerValueINT);
-                        double baseNumber = Convert.ToDouble(INT);
+                        int powerNumber = Convert.ToInt32(powerValue);
+                        double baseNumber = Convert.ToDouble(operand);
                         if (powerisNegative)
                             powerNumber = -powerNumber;
                         if (isOperandNegative)
                             baseNumber = -baseNumber;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = ToText(Calculator.Power((float)baseNumber, powerNumber)); 
+                        operand = ToText(Calculator.Power((float)baseNumber, powerNumber)); 
                         // IsDigitOrDecimal never reads a '-', so a negative result must be written
                         // back as " - n" for IsNegative and the later stages to see its sign. For
                         // example, -8 becomes " - 8".
-                        if (INT[0] == '-')//Have to remove minus and add spaces again
+                        if (operand[0] == '-')//Have to remove minus and add spaces again
                         {
-                            INT = INT.Substring(1);
-                            INT = " - " + INT;
+                            operand = operand.Substring(1);
+                            operand = " - " + operand;
                         }
-                        input = ReplaceAt(input, saver, INT, upTo - saver);
-                        if (input == INT) 
+                        input = ReplaceAt(input, saver, operand, upTo - saver);
+                        if (input == operand) 
                             return input;
                     }
                 }
@@ -544,7 +544,7 @@ namespace Calculator
                         // character of the left operand. The loop below walks back to its first
                         // digit.
                         int upTo = isThereMul - 2;
-                        string INT = "";
+                        string operand = "";
                         while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                             upTo--;
                         upTo++;
@@ -558,7 +558,7 @@ namespace Calculator
                             saver = upTo;
                         while (input[upTo] != ' ')
                         {
-                            INT += input[upTo];
+                            operand += input[upTo];
                             upTo++;
                         }
                         // upTo now points at the operator.
@@ -578,7 +578,7 @@ namespace Calculator
                             secondOperand += input[upTo];
                             upTo++;
                         }
-                        double value1 = Convert.ToDouble(INT);
+                        double value1 = Convert.ToDouble(operand);
                         double value2 = Convert.ToDouble(secondOperand);
                         //Maintain negativity of operands
                         if(isOperandNegative)
@@ -586,16 +586,16 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = ToText(Calculator.Multiply(value1, value2));
-                        if (INT[0] == '-')//Have to remove minus and add spaces again
+                        operand = ToText(Calculator.Multiply(value1, value2));
+                        if (operand[0] == '-')//Have to remove minus and add spaces again
                         {
-                            INT = INT.Substring(1);
-                            INT = " - " + INT;
+                            operand = operand.Substring(1);
+                            operand = " - " + operand;
                         }
                         // The replaced span runs from the left operand (or its " - ") to the end
                         // of the right operand. For example, "2 * 3 + 1" becomes "6 + 1".
-                        input = ReplaceAt(input, saver, INT, upTo - saver);
-                        if (input == INT) 
+                        input = ReplaceAt(input, saver, operand, upTo - saver);
+                        if (input == operand) 
                             return input;
                     }
                     else
@@ -603,7 +603,7 @@ namespace Calculator
                         // This uses the same offsets as multiplication, because " / " has the same
                         // layout as " * ".
                         int upTo = isThereDiv-2;
-                        string INT = "";
+                        string operand = "";
                         while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                             upTo--;
                         upTo++;
@@ -615,7 +615,7 @@ namespace Calculator
                             saver = upTo;
                         while (input[upTo] != ' ')
                         {
-                            INT += input[upTo];
+                            operand += input[upTo];
                             upTo++;
                         }
                         upTo++;
@@ -632,7 +632,7 @@ namespace Calculator
                             secondOperand += input[upTo];
                             upTo++;
                         }
-                        double value1 = Convert.ToDouble(INT);
+                        double value1 = Convert.ToDouble(operand);
                         double value2 = Convert.ToDouble(secondOperand);
                         // The zero test runs before the signs are applied; -0 also compares equal
                         // to 0.
@@ -647,14 +647,14 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = ToText(Calculator.Divide(value1, value2)); 
-                        if (INT[0] == '-')//Have to remove minus and add spaces again
+                        operand = ToText(Calculator.Divide(value1, value2)); 
+                        if (operand[0] == '-')//Have to remove minus and add spaces again
                         {
-                            INT = INT.Substring(1);
-                            INT = " - " + INT;
+                            operand = operand.Substring(1);
+                            operand = " - " + operand;
                         }
-                        input = ReplaceAt(input, saver, INT, upTo - saver);
-                        if (input == INT) 
+                        input = ReplaceAt(input, saver, operand, upTo - saver);
+                        if (input == operand) 
                             return input;
                     }
                 }
@@ -674,7 +674,7 @@ namespace Calculator
                         (isThereAdd > 0 && isThereSub == 1 && input.IndexOf('-', 2, isThereAdd - 2) < 0)) //Addition, cond#2 is where the - sign is not substraction, but a part of negative number
                     {
                         int upTo = isThereAdd - 2;
-                        string INT = "";
+                        string operand = "";
                         while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                             upTo--;
                         upTo++;
@@ -686,7 +686,7 @@ namespace Calculator
                             saver = upTo;
                         while (input[upTo] != ' ')
                         {
-                            INT += input[upTo];
+                            operand += input[upTo];
                             upTo++;
                         }
                         upTo++;
@@ -703,7 +703,7 @@ namespace Calculator
                             secondOperand += input[upTo];
                             upTo++;
                         }
-                        double value1 = Convert.ToDouble(INT);
+                        double value1 = Convert.ToDouble(operand);
                         double value2 = Convert.ToDouble(secondOperand);
                         //Maintain negativity of operands
                         if(isOperandNegative)
@@ -711,13 +711,13 @@ namespace Calculator
                         if(isOperandTwoNegative)
                             value2 = -value2;
                         //rest of the input is in conversion result (no recursive recursion)
-                        INT = ToText(Calculator.Add(value1, value2)); 
-                        if (INT[0] == '-')//Have to remove minus and add spaces again
+                        operand = ToText(Calculator.Add(value1, value2)); 
+                        if (operand[0] == '-')//Have to remove minus and add spaces again
                         {
-                            INT = INT.Substring(1);
-                            INT = " - " + INT;
+                            operand = operand.Substring(1);
+                            operand = " - " + operand;
                         }
-                        input = ReplaceAt(input, saver, INT, upTo - saver);
+                        input = ReplaceAt(input, saver, operand, upTo - saver);
                     }
                     else //Subtraction
                     {
@@ -735,7 +735,7 @@ namespace Calculator
                             isThereSub = temp.IndexOf("-") + 2;
                         }
                         int upTo = isThereSub-2;
-                        string INT = "";
+                        string operand = "";
                         while (upTo >= 0 && IsDigitOrDecimal(input[upTo]))
                             upTo--;
                         upTo++;
@@ -747,7 +747,7 @@ namespace Calculator
                             saver = upTo;
                         while (input[upTo] != ' ')
                         {
-                            INT += input[upTo];
+                            operand += input[upTo];
                             upTo++;
                         }
                         upTo++;
@@ -766,21 +766,21 @@ namespace Calculator
                             secondOperand += input[upTo];
                             upTo++;
                         }
-                        double value1 = Convert.ToDouble(INT);
+                        double value1 = Convert.ToDouble(operand);
                         double value2 = Convert.ToDouble(secondOperand);
                         //Maintain negativity of operands
                         if(isOperandNegative)
                             value1 = -value1;
                         if(isOperandTwoNegative)
                             value2 = -value2;
-                        INT = ToText(Calculator.Substract(value1, value2)); 
-                        if (INT[0] == '-')//Have to remove minus and add spaces again
+                        operand = ToText(Calculator.Substract(value1, value2)); 
+                        if (operand[0] == '-')//Have to remove minus and add spaces again
                         {
-                            INT = INT.Substring(1);
-                            INT = " - " + INT;
+                            operand = operand.Substring(1);
+                            operand = " - " + operand;
                         }
-                        input = ReplaceAt(input, saver, INT, upTo - saver);
-                        if (input == INT) 
+                        input = ReplaceAt(input, saver, operand, upTo - saver);
+                        if (input == operand) 
                             return input;
                     }
                 }
